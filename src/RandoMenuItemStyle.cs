@@ -1,0 +1,79 @@
+using CielaSpike;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RandoMenuItemStyle : SimpleMenuItemStyle
+{
+    public override string GetRefClassName()
+    {
+        return "RandoMenuItem";
+    }
+
+    /// <summary>
+    /// Each static below registers one style entry under the given key, type and description.
+    /// </summary>
+    public RandoMenuItemStyle(string name, InfosType type, string desc) : base(name, type, desc) { }
+
+    public static RandoMenuItemStyle altBackground = new RandoMenuItemStyle("RandoMenuItem_altBackground", InfosType.Image, "(70x59) Image de fond de la durée");
+    public static RandoMenuItemStyle altColor = new RandoMenuItemStyle("RandoMenuItem_altColor", InfosType.Color, "Couleur de fond de l'image");
+    public static RandoMenuItemStyle overridekey = new RandoMenuItemStyle("RandoMenuItem_overrideKey", InfosType.String, "Par défaut on récupère la clé 'duration' du flux, si ce champ est spécifié on recherche cette clé dans content.");
+    public static RandoMenuItemStyle suffixe = new RandoMenuItemStyle("RandoMenuItem_suffixe", InfosType.String, "Texte rajouté à la suite de la valeur de la clé, permet de rajouter le 'km' pour la distance par exemple");
+    public static RandoMenuItemStyle useDistance = new RandoMenuItemStyle("RandoMenuItem_useDistanceAsDefault", InfosType.Boolean, "Si vrai on utilise la distance calculée pour l'affichage");
+}
+
+public class RandoMenuItemData : SimpleMenuItemData
+{
+    public override string GetRefClassName() { return "RandoMenuItem"; }
+    public RandoMenuItemData(string name, InfosType type, string desc) : base(name, type, desc) { }
+    public static RandoMenuItemData Color = new RandoMenuItemData("color", InfosType.String, "Référence au style dans lequel on récupére la couleur");
+    public static RandoMenuItemData Duration = new RandoMenuItemData("duration", InfosType.String, "Duree sous forme de chaine de caractère (2h30,30min,1 jour,...), correspond au champ affiché sur le menu item, si le champ overrid-key du style est défini, on utilisera cette valeur comme clé.");
+}
+
+public class RandoMenuItem : SimpleMenuItem, IMenu<RandoMenuItemStyle, RandoMenuItemData>
+{
+    private Text mInfoTxt;
+    private Image mAltBackground;
+
+    /// <summary>
+    /// Shows one extra value beside the name: a content field, else the track distance, else
+    /// nothing.
+    /// </summary>
+    public override void Init(DataNode pData, Transform pParent, Style pStyle)
+    {
+        base.Init(pData, pParent, pStyle);
+
+        mInfoTxt = transform.Find("InfoTxt").GetComponent<Text>();
+        mAltBackground = transform.Find("Background").GetComponent<Image>();
+
+        //Clé de l'information affichée : celle du style si définie, sinon la durée
+        string key = abe.GetString(RandoMenuItemStyle.overridekey);
+        if (string.IsNullOrEmpty(key) && pData.ContentNode[RandoMenuItemData.Duration.Value] != null && !string.IsNullOrEmpty((string)pData.ContentNode[RandoMenuItemData.Duration.Value]))
+        {
+            key = "duration";
+        }
+
+        // If neither an override key nor a duration exists, key stays empty or null and this
+        // lookup is expected to yield nothing, sending control to the distance branch.
+        if (pData.ContentNode[key] != null && !string.IsNullOrEmpty(pData.ContentNode[key].Value))
+        {
+            mInfoTxt.text = pData.ContentNode[key].Value.Trim();
+            // The suffix is appended as configured, e.g. "12" with suffix " km" gives "12 km".
+            mInfoTxt.text += abe.GetString(RandoMenuItemStyle.suffixe);
+            mInfoTxt.gameObject.SetActive(true);
+        }
+        else if (pData.MapObject != null && pData.MapObject is Track && abe.GetString(RandoMenuItemStyle.useDistance).Trim().ToLower() == "true")
+        {
+            // Distance is rounded to a whole number with " km" appended, e.g. 7.6 becomes "8 km".
+            mInfoTxt.text = (pData.MapObject as Track).Distance.ToString("0 km");
+            mInfoTxt.gameObject.SetActive(true);
+        }
+        else
+        {
+            mInfoTxt.gameObject.SetActive(false);
+        }
+
+        mAltBackground.sprite = pStyle.GetSprite(RandoMenuItemStyle.altBackground);
+        mAltBackground.color = abe.GetColor(RandoMenuItemStyle.altColor);
+    }
+}
