@@ -3,6 +3,33 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+public class ImageAndTextMenuItemStyle : SimpleMenuItemStyle
+{
+    public override string GetRefClassName() { return "ImageAndTextMenuItem"; }
+
+    public ImageAndTextMenuItemStyle(string name, InfosType type, string desc) : base(name, type, desc) { }
+
+    public static ImageAndTextMenuItemStyle Height = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_height", InfosType.Integer, "Hauteur du menu, hors marges");
+    public static ImageAndTextMenuItemStyle Item_Margin = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_itemMargin", InfosType.Vector4, "Marges du menu (gauche, haut, droite, bas)");
+    public static ImageAndTextMenuItemStyle Image_Padding = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_imagePadding", InfosType.Vector4, "Marges intérieures de l'image (gauche, haut, droite, bas)");
+    public static ImageAndTextMenuItemStyle Text_Padding = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_textPadding", InfosType.Vector4, "Marges intérieures du nom (gauche, haut, droite, bas)");
+    public static ImageAndTextMenuItemStyle TextInfo_Padding = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_textInfoPadding", InfosType.Vector4, "Marges intérieures de l'information (gauche, haut, droite, bas)");
+    public static ImageAndTextMenuItemStyle Image = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_image", InfosType.Image, "Image affichée si le contenu n'en fournit pas");
+    public static ImageAndTextMenuItemStyle Image_Color = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_imageColor", InfosType.Color, "Couleur appliquée à l'image");
+    public static ImageAndTextMenuItemStyle ImageFit = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_imageFit", InfosType.Boolean, "Si vrai l'image remplit son masque en gardant ses proportions");
+    public static ImageAndTextMenuItemStyle ImageInContent = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_imageInContent", InfosType.Boolean, "Si vrai on affiche la première image du contenu");
+    public static ImageAndTextMenuItemStyle TextStyle = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_textStyle", InfosType.String, "Nom du style appliqué au nom");
+    public static ImageAndTextMenuItemStyle TextInfoStyle = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_textInfoStyle", InfosType.String, "Nom du style appliqué à l'information");
+    public static ImageAndTextMenuItemStyle TextInfo_Key = new ImageAndTextMenuItemStyle("ImageAndTextMenuItem_textInfoKey", InfosType.String, "Clé de content dont la valeur est affichée sous le nom");
+}
+
+public class ImageAndTextMenuItemData : SimpleMenuItemData
+{
+    public override string GetRefClassName() { return "ImageAndTextMenuItem"; }
+    public ImageAndTextMenuItemData(string name, InfosType type, string desc) : base(name, type, desc) { }
+    public static ImageAndTextMenuItemData Image = new ImageAndTextMenuItemData("images", InfosType.Image, "Liste des images du contenu, la première est affichée");
+}
+
 
 /// <summary>
 /// Menu Item a le même comportement qu'un Simple Menu Item, avec juste l'ajout d'une image redimensioné

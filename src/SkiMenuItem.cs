@@ -1,4 +1,3 @@
-using CielaSpike;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
