@@ -26,9 +26,9 @@ public class Program
             Print(item.RectTr, "");
             Console.WriteLine("map: " + MapMode(item));
             item.Select(item.CurrentData);
-            Console.WriteLine("Select: button " + ((Component)item).GetComponent<Button>().colors.normalColor + ", map: " + MapMode(item));
+            Console.WriteLine("Select: button " + item.RectTr.GetComponent<Button>().colors.normalColor + ", map: " + MapMode(item));
             item.Deselect(item.CurrentData);
-            Console.WriteLine("Deselect: button " + ((Component)item).GetComponent<Button>().colors.normalColor + ", map: " + MapMode(item));
+            Console.WriteLine("Deselect: button " + item.RectTr.GetComponent<Button>().colors.normalColor + ", map: " + MapMode(item));
         }
         return 0;
     }
