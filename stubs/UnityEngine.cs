@@ -98,15 +98,15 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         private List<Transform> mChildren = new List<Transform>();
-        public Transform parent { get; private set; }
+        private Transform mParent;
 
         public void SetParent(Transform pParent)
         {
-            if (parent != null)
+            if (mParent != null)
             {
-                parent.mChildren.Remove(this);
+                mParent.mChildren.Remove(this);
             }
-            parent = pParent;
+            mParent = pParent;
             if (pParent != null)
             {
                 pParent.mChildren.Add(this);
@@ -130,7 +130,7 @@ namespace UnityEngine
         {
             Transform copy = (Transform)base.CopyFor(pOwner);
             copy.mChildren = new List<Transform>();
-            copy.parent = null;
+            copy.mParent = null;
             return copy;
         }
     }
@@ -221,7 +221,6 @@ namespace UnityEngine
 
     public struct Vector3
     {
-        public float x, y, z;
         public static Vector3 zero { get { return new Vector3(); } }
     }
 
@@ -233,8 +232,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public class Texture : Object
