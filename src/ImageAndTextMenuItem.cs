@@ -273,8 +273,8 @@ public class ImageAndTextMenuItem : MonoBehaviour, IMenu<ImageAndTextMenuItemSty
         rectTransform.offsetMin = Vector2.zero;
         rectTransform.offsetMax = Vector2.zero;
 
-        // Width is forced to 1 after the offsets are zeroed, giving a one-unit wide line.
-        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 1);
+        // Height is forced to 1 after the offsets are zeroed, giving a one-unit tall line.
+        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 1);
 
         separator.GetComponent<Image>().color = currentStyle.GetColor(SimpleMenuItemStyle.SeparatorColor);
     }

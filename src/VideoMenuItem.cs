@@ -29,13 +29,15 @@ public class VideoMenuItem : SimpleMenuItem, IMenu<VideoMenuItemStyle, VideoMenu
         RectTr = GetComponent<RectTransform>();
         RectTr.SetParent(pParent);
 
+        //Un nouvel Init détruit la texture créée par le précédent
+        OnDestroy();
 
         img = GetComponentInChildren<RawImage>();
         player = GetComponentInChildren<VideoPlayer>();
 
         player.url = MediaManager.GetInstance().GetVideo(CurrentData.ContentNode[VideoMenuItemData.Video.Value].Value);
         // Each item gets its own 500x282 texture with a 24-bit depth buffer, shared between the
-        // player output and the RawImage.
+        // player output and the RawImage, and destroyed with the item.
         RenderTexture texture = new RenderTexture(500, 282, 24);
         player.targetTexture = texture;
         img.texture = texture;
@@ -52,5 +54,16 @@ public class VideoMenuItem : SimpleMenuItem, IMenu<VideoMenuItemStyle, VideoMenu
     }
     public override void Deselect(DataNode pData)
     {
+    }
+
+    /// <summary>
+    /// Détruit la texture créée par Init, que Unity ne libère pas avec l'item
+    /// </summary>
+    private void OnDestroy()
+    {
+        if (player != null)
+        {
+            Destroy(player.targetTexture);
+        }
     }
 }

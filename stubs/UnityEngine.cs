@@ -10,6 +10,7 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        private bool mDestroyed;
 
         // Copie profonde d'un GameObject : nom, état, valeurs des composants et enfants
         public static T Instantiate<T>(T pOriginal) where T : Object
@@ -17,9 +18,18 @@ namespace UnityEngine
             return (T)(Object)(pOriginal as GameObject).Copy();
         }
 
+        // Sans boucle de jeu : l'objet est détruit tout de suite et vaut faux ensuite
+        public static void Destroy(Object pObject)
+        {
+            if (!ReferenceEquals(pObject, null))
+            {
+                pObject.mDestroyed = true;
+            }
+        }
+
         public static implicit operator bool(Object pObject)
         {
-            return !ReferenceEquals(pObject, null);
+            return !ReferenceEquals(pObject, null) && !pObject.mDestroyed;
         }
     }
 

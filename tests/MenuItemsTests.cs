@@ -92,6 +92,7 @@ public class MenuItemsTests
         Assert.Equal("pic", image.sprite.name);
         Assert.True(image.preserveAspect);
         Assert.Equal(Color.red, Find<Image>(item, "Separator").color);
+        Assert.Equal(new Vector2(0, 1), Find<RectTransform>(item, "Separator").sizeDelta);
         item.Select(item.CurrentData);
         Assert.Equal(Html("#0000FF"), item.RectTr.GetComponent<Button>().colors.normalColor);
     }
@@ -148,6 +149,11 @@ public class MenuItemsTests
         Assert.Same(player.targetTexture, Find<RawImage>(item, "Video").texture);
         Assert.Equal(500, player.targetTexture.width);
         Assert.Equal(282, player.targetTexture.height);
+
+        RenderTexture first = player.targetTexture;
+        item.Init(item.CurrentData, null, null);
+        Assert.False(first);
+        Assert.True(player.targetTexture);
     }
 
     [Fact]
