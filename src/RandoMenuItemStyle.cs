@@ -46,7 +46,7 @@ public class RandoMenuItem : SimpleMenuItem, IMenu<RandoMenuItemStyle, RandoMenu
         mAltBackground = transform.Find("Background").GetComponent<Image>();
 
         //Clé de l'information affichée : celle du style si définie, sinon la durée
-        string key = abe.GetString(RandoMenuItemStyle.overridekey);
+        string key = currentStyle.GetString(RandoMenuItemStyle.overridekey);
         if (string.IsNullOrEmpty(key) && pData.ContentNode[RandoMenuItemData.Duration.Value] != null && !string.IsNullOrEmpty((string)pData.ContentNode[RandoMenuItemData.Duration.Value]))
         {
             key = "duration";
@@ -58,10 +58,10 @@ public class RandoMenuItem : SimpleMenuItem, IMenu<RandoMenuItemStyle, RandoMenu
         {
             mInfoTxt.text = pData.ContentNode[key].Value.Trim();
             // The suffix is appended as configured, e.g. "12" with suffix " km" gives "12 km".
-            mInfoTxt.text += abe.GetString(RandoMenuItemStyle.suffixe);
+            mInfoTxt.text += currentStyle.GetString(RandoMenuItemStyle.suffixe);
             mInfoTxt.gameObject.SetActive(true);
         }
-        else if (pData.MapObject != null && pData.MapObject is Track && abe.GetString(RandoMenuItemStyle.useDistance).Trim().ToLower() == "true")
+        else if (pData.MapObject != null && pData.MapObject is Track && currentStyle.GetString(RandoMenuItemStyle.useDistance).Trim().ToLower() == "true")
         {
             // Distance is rounded to a whole number with " km" appended, e.g. 7.6 becomes "8 km".
             mInfoTxt.text = (pData.MapObject as Track).Distance.ToString("0 km");
@@ -73,6 +73,6 @@ public class RandoMenuItem : SimpleMenuItem, IMenu<RandoMenuItemStyle, RandoMenu
         }
 
         mAltBackground.sprite = pStyle.GetSprite(RandoMenuItemStyle.altBackground);
-        mAltBackground.color = abe.GetColor(RandoMenuItemStyle.altColor);
+        mAltBackground.color = currentStyle.GetColor(RandoMenuItemStyle.altColor);
     }
 }

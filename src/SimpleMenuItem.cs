@@ -46,7 +46,7 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
     protected Image mArrow;
     protected GameObject separator; //Objet séparant le menu des autres
 
-    protected Style abe; //Style associé au menu item
+    protected Style currentStyle; //Style associé au menu item
 
     public DataNode CurrentData { get; set; }
     public string Url { get; set; }
@@ -63,7 +63,7 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
     public virtual void Init(DataNode pData, Transform pParent, Style pStyle)
     {
         CurrentData = pData;
-        abe = pStyle;
+        currentStyle = pStyle;
 
         RectTr = GetComponent<RectTransform>();
         RectTr.SetParent(pParent);
@@ -120,7 +120,7 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
             separator.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
         }
 
-        separator.GetComponent<Image>().color = abe.GetColor(SimpleMenuItemStyle.SeparatorColor);
+        separator.GetComponent<Image>().color = currentStyle.GetColor(SimpleMenuItemStyle.SeparatorColor);
 
     }
 
@@ -158,11 +158,11 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
                         switch (info.statusByDate[dateOuv])
                         {
                             case AvailabilityModule.Status.Open:
-                                coeur.color = abe.GetColor(SimpleMenuItemStyle.ColorOpen);
+                                coeur.color = currentStyle.GetColor(SimpleMenuItemStyle.ColorOpen);
                                 texte.text = LanguageManager.GetValue("Availability_Open");
                                 break;
                             case AvailabilityModule.Status.Close:
-                                coeur.color = abe.GetColor(SimpleMenuItemStyle.ColorClose);
+                                coeur.color = currentStyle.GetColor(SimpleMenuItemStyle.ColorClose);
                                 texte.text = LanguageManager.GetValue("Availability_Close");
                                 break;
                             // An explicit Unknown status for today hides the badge, like missing
@@ -177,7 +177,7 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
                 }
                 else
                 {
-                    coeur.color = abe.GetColor(SimpleMenuItemStyle.ColorUnknown);
+                    coeur.color = currentStyle.GetColor(SimpleMenuItemStyle.ColorUnknown);
                     texte.text = LanguageManager.GetValue("Availability_Unavailable");
                     nonDefini = true;
                 }
@@ -221,7 +221,7 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
 
 
         Color highlit = new Color(0.796078431372549f, 0.796078431372549f, 0.796078431372549f);
-        highlit = abe.GetColor(SimpleMenuItemStyle.HighlightColor);
+        highlit = currentStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
 
         ColorBlock cb = GetComponent<Button>().colors;
         cb.normalColor = highlit;

@@ -39,11 +39,11 @@ public class SkiMenuItem : SimpleMenuItem, IMenu<SkiMenuItemStyle, SkiMenuItemDa
         mIcon = transform.Find("Icon").GetComponent<Image>();
         mAltBackground = transform.Find("Background").GetComponent<Image>();
 
-        mAltBackground.sprite = abe.GetSprite(SkiMenuItemStyle.altBackground);
-        mAltBackground.color = abe.GetColor(SkiMenuItemStyle.altColor);
+        mAltBackground.sprite = currentStyle.GetSprite(SkiMenuItemStyle.altBackground);
+        mAltBackground.color = currentStyle.GetColor(SkiMenuItemStyle.altColor);
 
-        mIcon.sprite = abe.GetSprite(SkiMenuItemStyle.Icon);
-        mIcon.color = abe.GetColor(SkiMenuItemStyle.Icon_Color);
+        mIcon.sprite = currentStyle.GetSprite(SkiMenuItemStyle.Icon);
+        mIcon.color = currentStyle.GetColor(SkiMenuItemStyle.Icon_Color);
 
 
         //Ajout de l'ouverture fermeture de la piste
