@@ -95,7 +95,6 @@ public class ImageAndTextMenuItem : MonoBehaviour, IMenu<ImageAndTextMenuItemSty
         }
 
         mBackground.color = pStyle.GetColor(SimpleMenuItemStyle.BackgroundColor);
-        Color highlit = pStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
 
         // Button tints stay white while unselected, so the background colour from the style shows
         // unchanged; Select swaps in the highlight colour.
@@ -206,8 +205,7 @@ public class ImageAndTextMenuItem : MonoBehaviour, IMenu<ImageAndTextMenuItemSty
         }
         IsSelected = true;
 
-        Color highlit = new Color(0.796078431372549f, 0.796078431372549f, 0.796078431372549f);
-        highlit = currentStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
+        Color highlit = currentStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
 
         ColorBlock cb = GetComponent<Button>().colors;
         cb.normalColor = highlit;

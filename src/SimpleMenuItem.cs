@@ -82,7 +82,6 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
 
 
         mBackground.color = pStyle.GetColor(SimpleMenuItemStyle.BackgroundColor);
-        Color highlit = pStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
 
         // All button tints are white while unselected so the style background colour shows as is.
         ColorBlock cb = GetComponent<Button>().colors;
@@ -220,8 +219,7 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
         IsSelected = true;
 
 
-        Color highlit = new Color(0.796078431372549f, 0.796078431372549f, 0.796078431372549f);
-        highlit = currentStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
+        Color highlit = currentStyle.GetColor(SimpleMenuItemStyle.HighlightColor);
 
         ColorBlock cb = GetComponent<Button>().colors;
         cb.normalColor = highlit;
