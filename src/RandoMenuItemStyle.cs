@@ -49,7 +49,7 @@ public class RandoMenuItem : SimpleMenuItem, IMenu<RandoMenuItemStyle, RandoMenu
         string key = currentStyle.GetString(RandoMenuItemStyle.overridekey);
         if (string.IsNullOrEmpty(key) && pData.ContentNode[RandoMenuItemData.Duration.Value] != null && !string.IsNullOrEmpty((string)pData.ContentNode[RandoMenuItemData.Duration.Value]))
         {
-            key = "duration";
+            key = RandoMenuItemData.Duration.Value;
         }
 
         // If neither an override key nor a duration exists, key stays empty or null and this
