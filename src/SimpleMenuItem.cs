@@ -185,8 +185,8 @@ public class SimpleMenuItem : MonoBehaviour, IMenu<SimpleMenuItemStyle, SimpleMe
 
                 // The badge shows only when the parent node carries availability and today's
                 // status is not undefined.
-                bool isFileAvailable = mod.FatherHaveAvailbity(CurrentData);
-                goTr.gameObject.SetActive(isFileAvailable && !nonDefini);
+                bool fatherHasAvailability = mod.FatherHaveAvailbity(CurrentData);
+                goTr.gameObject.SetActive(fatherHasAvailability && !nonDefini);
                 // Content fitters are refreshed after the text changes so the badge resizes to the
                 // new label.
                 goTr.GetComponent<ContentFitterRefresh>().RefreshContentFitters();
